@@ -1,0 +1,12 @@
+using GameScene.GameControlling;
+using UnityEngine;
+
+namespace GameScene.GameAlleviation
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class AlleviationManager : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameScene.Socials
+{
+    /// <summary>
+    /// Declares no members, so attaching it adds no behaviour.
+    /// </summary>
+    public class FBManager : MonoBehaviour
+    {
+    }
+} 
