@@ -44,7 +44,7 @@ namespace AdsManaging
             // needed again.
             GameCenter.ObjectFullColored += delegate { _counter = 0; };
 
-            GameScene.HelpOptimization.CoroutineSimulator.Singelton.Run(ShowBanner, 10);
+            GameScene.HelpOptimization.CoroutineSimulator.Singelton.Run(ShowBanner, 10f);
 
             AppLovin.InitializeSdk();
             AppLovin.PreloadInterstitial();
@@ -70,6 +70,7 @@ namespace AdsManaging
             if (AppLovin.HasPreloadedInterstitial() && !SavingDataManager.Singelton.IsNoAds)
             {
                 AppLovin.ShowInterstitial();
+                if (AdShowed != null) AdShowed();
             }
         }
 
@@ -78,6 +79,7 @@ namespace AdsManaging
             if (AppLovin.IsIncentInterstitialReady())
             {
                 AppLovin.ShowRewardedInterstitial();
+                if (AdShowed != null) AdShowed();
             }
             else
             {
@@ -90,9 +92,10 @@ namespace AdsManaging
 
         public void ShowBanner()
         {
-
-
-
+            if (!SavingDataManager.Singelton.IsNoAds)
+            {
+                AppLovin.ShowAd();
+            }
         }
 
     }

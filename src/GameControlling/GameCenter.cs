@@ -4,7 +4,6 @@ using GameScene.AudioManaging;
 using GameScene.ColorsObject;
 using GameScene.Environment;
 using GameScene.HelpOptimization;
-using GameScene.PlayerInput;
 using GameScene.ScoreManaging;
 using GameScene.Socials;
 using GameScene.UI.IntermedaiteMenu;

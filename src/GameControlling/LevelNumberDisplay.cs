@@ -88,7 +88,7 @@ namespace GameScene.GameControlling
 
         int[] GetIntArray(int num)
         {
-            // Digits come out least significant first: 120 gives {0, 2, 1}, and 0 gives an empty
+            // Digits come out most significant first: 120 gives {1, 2, 0}, and 0 gives an empty
             // array.
             var listOfInts = new List<int>();
             while (num > 0)
@@ -96,6 +96,7 @@ namespace GameScene.GameControlling
                 listOfInts.Add(num % 10);
                 num /= 10;
             }
+            listOfInts.Reverse();
             return (listOfInts.ToArray());
         }
     }

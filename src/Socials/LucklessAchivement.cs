@@ -29,8 +29,8 @@ namespace GameScene.Socials
         #region IAchivement
         public string id
         {
-            get;
-            set;
+            get { return ID; }
+            set { ID = value; }
         }
 
         public double percentCompleted

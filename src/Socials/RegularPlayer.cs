@@ -21,13 +21,14 @@ namespace GameScene.Socials
 
         public void ReportProgress(Action<bool> callback)
         {
+            Social.ReportProgress(id, 100, callback);
         }
 
         #region IAchivement
         public string id
         {
-            get;
-            set;
+            get { return Id; }
+            set { Id = value; }
         }
 
         public double percentCompleted

@@ -12,10 +12,6 @@ namespace GameScene.Socials
         public string ID;
         public int AccurateShotsCount;
 
-        /// <summary>
-        /// Field initialisers run before the constructor body, so id takes whatever ID holds at
-        /// construction; values set later by serialisation do not reach id.
-        /// </summary>
         public SniperAchivement()
         {
             id = ID;
@@ -36,7 +32,7 @@ namespace GameScene.Socials
 
         #region IAchievement
 
-        public string id { get; set; }
+        public string id { get { return ID; } set { ID = value; } }
         public double percentCompleted { get; set; }
         public bool completed { get; private set; }
         public bool hidden { get; private set; }

@@ -12,10 +12,6 @@ namespace GameScene.Socials
         public string ID;
         public int ViewsCount;
 
-        /// <summary>
-        /// id is copied from ID here, before serialised values are applied, so it can differ from
-        /// ID later.
-        /// </summary>
         public TeleviewerAchivement()
         {
             id = ID;
@@ -31,7 +27,7 @@ namespace GameScene.Socials
 
         #region IAchievement
 
-        public string id { get; set; }
+        public string id { get { return ID; } set { ID = value; } }
         public double percentCompleted { get; set; }
         public bool completed { get; private set; }
         public bool hidden { get; private set; }

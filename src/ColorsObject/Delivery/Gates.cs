@@ -28,6 +28,7 @@ namespace GameScene.ColorsObject.Delivery
 
         void Splash()
         {
+            Instantiate(SplashEffect, SplashPosition.position, Quaternion.identity);
         }
 
         public void StartOpenDoors()

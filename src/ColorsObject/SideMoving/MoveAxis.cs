@@ -1,0 +1,11 @@
+namespace GameScene.ColorsObject.SideMoving
+{
+    /// <summary>
+    /// Axis of side movement.
+    /// </summary>
+    public enum MoveAxis
+    {
+        Horisonral,
+        Vertical
+    }
+}
