@@ -89,7 +89,8 @@ namespace Tests
             for (int i = 0; i < 3600; i++)
             {
                 var front = Front();
-                if (Ready && front != null && accept(front, LoadedBullet))
+                // Well inside the part, so that it is still in front when the bullet checks.
+                if (Ready && front != null && Mathf.Abs(front.transform.position.x) < 0.4f && accept(front, LoadedBullet))
                 {
                     Do("tap");
                     return front;
