@@ -156,6 +156,7 @@ namespace Tests
         {
             const string interstitial = "AppLovin: showing an interstitial";
             Play();
+            Assert.DoesNotContain("showing the banner", Text);
             for (int i = 1; i <= 4; i++) Miss();
             Assert.Equal(0, Count(interstitial));
             Assert.Contains("AppLovin: showing the banner", Text);
