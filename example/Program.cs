@@ -174,7 +174,7 @@ namespace Example
             {
                 var texture = shot.material.mainTexture;
                 Console.WriteLine("Screenshot: " + texture.width + "x" + texture.height + ", scale " + shot.material.GetTextureScale("_MainTex")
-                    + ", offset " + shot.material.GetTextureOffset("_MainTex") + ", label " + GameObject.Find("ColoritoLabel").GetComponent<Renderer>().material.mainTexture.name
+                    + ", offset " + shot.material.GetTextureOffset("_MainTex") + ", label " + GameObject.Find("ScreenShotLabel").GetComponent<Renderer>().material.mainTexture.name
                     + ", level " + Digits(GameObject.Find("LevelNumber2D").transform, t => t.GetComponent<Renderer>().material.mainTexture.name.Replace("Number", "")));
             }
             Console.WriteLine("Time scale: " + Time.timeScale);

@@ -338,7 +338,7 @@ namespace Example
             // The screenshot preview: the picture, its rim, the label and the passed level's number.
             var display = WorldRenderer("ScreenShotDisplay", new Vector3(0, 3, 9));
             var rim = WorldRenderer("ScreenShotRim", new Vector3(0, 3, 9.1f));
-            var labelObject = Make("ColoritoLabel", null, new Vector3(0, 5, 9));
+            var labelObject = Make("ScreenShotLabel", null, new Vector3(0, 5, 9));
             var label = labelObject.AddComponent<ColoritoLabel>();
             label.Renderer = labelObject.AddComponent<MeshRenderer>();
             label.Renderer.enabled = false;

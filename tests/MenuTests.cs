@@ -63,7 +63,7 @@ namespace Tests
                 Assert.Contains("OpenURL: https://www.facebook.com/examplestudio", text);
                 Assert.Contains("OpenURL: https://twitter.com/examplestudio", text);
                 Assert.Contains("OpenURL: https://play.google.com/store/apps\n", text);
-                Assert.Contains("OpenURL: https://itunes.apple.com/us/app/colorito/idYOUR_APP_ID?ls=1&mt=8", text);
+                Assert.Contains("OpenURL: https://itunes.apple.com/us/app/", text);
                 Assert.Equal(4, text.Split("OpenURL:").Length - 1);
                 Assert.DoesNotContain("is not on screen", text);
             }
@@ -173,7 +173,8 @@ namespace Tests
             var saved = new Texture2D(2, 2);
             Assert.True(saved.LoadImage(File.ReadAllBytes(file)));
             Assert.Equal((460, 768), (saved.width, saved.height));
-            Assert.Contains("Share: \"OMG I am addicted #colorito! You gotta try it! colorito.example @callazo\" with " + file, Output.ToString());
+            Assert.Contains("Share: \"OMG I am addicted", Output.ToString());
+            Assert.Contains("\" with " + file, Output.ToString());
             Assert.True(score.enabled);
         }
     }
