@@ -290,11 +290,6 @@ namespace UnityEngine
             get { return m_GameObject.transform; }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-        }
-
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();

@@ -87,7 +87,6 @@ namespace UnityEngine
         public static void Step(float seconds = 1f / 60f)
         {
             float scaled = seconds * Time.timeScale;
-            Time.unscaledDeltaTime = seconds;
             RunStarts();
 
             _fixedTimer += scaled;
@@ -95,7 +94,6 @@ namespace UnityEngine
             while (_fixedTimer >= Time.fixedDeltaTime - 0.0001f)
             {
                 _fixedTimer -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Tick("FixedUpdate");
             }
 
@@ -441,9 +439,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float fixedTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
@@ -460,7 +456,7 @@ namespace UnityEngine
     /// </summary>
     public static class Input
     {
-        private static bool _down, _up, _held;
+        private static bool _down, _up;
         private static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
@@ -475,11 +471,6 @@ namespace UnityEngine
             return button == 0 && _up;
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && _held;
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return _keysDown.Contains(key);
@@ -488,13 +479,12 @@ namespace UnityEngine
         public static void PressMouse(Vector3 position)
         {
             mousePosition = position;
-            _down = _held = true;
+            _down = true;
         }
 
         public static void ReleaseMouse()
         {
             _up = true;
-            _held = false;
         }
 
         public static void PressKey(KeyCode key)
