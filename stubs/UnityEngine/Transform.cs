@@ -101,11 +101,6 @@ namespace UnityEngine
             set { m_LocalRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
         /// <summary>
         /// Turns by the Euler angles about the object's own axes.
         /// </summary>
