@@ -5,6 +5,7 @@ using System.Reflection;
 using GameScene.ColorsObject;
 using GameScene.GameControlling;
 using GameScene.ScoreManaging;
+using GameScene.UI;
 using GameScene.UI.AdUI;
 using GameScene.UI.LevelSelection;
 using GameScene.UI.SettingsMenu;
@@ -54,20 +55,27 @@ namespace Example
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return true;
             var rest = words.Skip(1).ToArray();
-            switch (words[0])
+            try
             {
-                case "click": Click(rest); break;
-                case "tap": Tap(rest.Select(Number).ToArray()); break;
-                case "key":
-                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest[0], true));
-                    Host.Step();
-                    break;
-                case "wait": Host.Run(Number(rest[0])); break;
-                case "send": Send(rest); break;
-                case "menu": Menu(rest); break;
-                case "look": Look(); break;
-                case "quit": return false;
-                default: Console.WriteLine("Unknown command: " + words[0]); break;
+                switch (words[0])
+                {
+                    case "click": Click(rest); break;
+                    case "tap": Tap(rest.Select(Number).ToArray()); break;
+                    case "key":
+                        Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest[0], true));
+                        Host.Step();
+                        break;
+                    case "wait": Host.Run(Number(rest[0])); break;
+                    case "send": Send(rest); break;
+                    case "menu": Menu(rest); break;
+                    case "look": Look(); break;
+                    case "quit": return false;
+                    default: Console.WriteLine("Unknown command: " + words[0]); break;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is OverflowException)
+            {
+                Console.WriteLine("Can't read \"" + line.Trim() + "\": " + e.Message);
             }
             return true;
         }
@@ -89,7 +97,14 @@ namespace Example
                 Console.WriteLine(args[0] + " is not on screen");
                 return;
             }
-            buttons[index - 1].onClick.Invoke();
+            try
+            {
+                buttons[index - 1].onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Host.Log(e is TargetInvocationException ? e.InnerException : e, args[0] + " click");
+            }
             Host.Step();
         }
 
@@ -132,8 +147,15 @@ namespace Example
                 Console.WriteLine("No menu item " + string.Join(" ", args));
                 return;
             }
-            item.Value.m.Invoke(item.Value.c, null);
-            Console.WriteLine("Ran " + args[1] + " on " + args[0]);
+            try
+            {
+                item.Value.m.Invoke(item.Value.c, null);
+                Console.WriteLine("Ran " + args[1] + " on " + args[0]);
+            }
+            catch (TargetInvocationException e)
+            {
+                Host.Log(e.InnerException, item.Value.c.GetType().Name + "." + item.Value.m.Name);
+            }
         }
 
         /// <summary>
@@ -151,6 +173,10 @@ namespace Example
             {
                 Console.WriteLine("Object: " + target.name + " at " + target.transform.eulerAngles.y.ToString("0") + " degrees, parts: "
                     + string.Join(", ", target.Parts.Select(p => p.name + " " + p.Color + " " + p.State)));
+            }
+            if (target != null && target.gameObject.activeInHierarchy && target.transform.parent != null)
+            {
+                Console.WriteLine("Height over the platform: " + (target.transform.position.y - target.transform.parent.position.y).ToString("0.##", CultureInfo.InvariantCulture));
             }
             var weapon = Object.FindObjectOfType<Weapon>();
             if (weapon != null)
@@ -177,6 +203,9 @@ namespace Example
                     + ", offset " + shot.material.GetTextureOffset("_MainTex") + ", label " + GameObject.Find("ScreenShotLabel").GetComponent<Renderer>().material.mainTexture.name
                     + ", level " + Digits(GameObject.Find("LevelNumber2D").transform, t => t.GetComponent<Renderer>().material.mainTexture.name.Replace("Number", "")));
             }
+            var backdrop = Object.FindObjectOfType<SmoothColorChanger>();
+            if (backdrop != null && backdrop.gameObject.activeInHierarchy) Console.WriteLine("Backdrop: " + backdrop.ColorTargets[0].material.color);
+            Console.WriteLine("Props turned: " + string.Join(", ", Object.FindObjectsOfType<RandomRotateOnStart>().Select(p => p.name + " " + p.transform.eulerAngles.y.ToString("0") + " degrees")));
             Console.WriteLine("Time scale: " + Time.timeScale);
         }
 

@@ -159,7 +159,7 @@ namespace Example
             callbacks.AlleviationChecker = alleviationChecker;
             callbacks.AudioListener = listener;
 
-            audio.SoundsEffects = new[] { ui.IntermediateMenu.Buttons[1].GetComponent<AudioSource>(), Screens["LevelsMenu"].GetComponent<AudioSource>() };
+            audio.SoundsEffects = new[] { audioObject.GetComponent<AudioSource>(), ui.IntermediateMenu.Buttons[1].GetComponent<AudioSource>(), Screens["LevelsMenu"].GetComponent<AudioSource>() };
             BuildAchievements(gameCenter, adsCenter);
             BuildTools(cheat, objectPool);
         }

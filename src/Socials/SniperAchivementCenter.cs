@@ -35,11 +35,9 @@ namespace GameScene.Socials
         public void Init(GameCenter gameCenter)
         {
             gameCenter.NextLevelOpened += OnLevelOpened;
-            // A miss writes the field directly, so the reset is not saved to PlayerPrefs until the
-            // next level opens.
             gameCenter.MissShot += delegate
             {
-                _niceAttemp = 0;
+                NiceAttemp = 0;
             };
             _niceAttemp = PlayerPrefs.GetInt(_key);
         }
