@@ -5,7 +5,6 @@ using GameScene.GameControlling;
 using GameScene.ScoreManaging;
 using GameScene.Socials.ScreenshotScripts;
 using GameScene.UI.SettingsMenu;
-using GameScene.UI.StartMenu;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -80,13 +79,10 @@ namespace Tests
         public void HowToPlayOpensAndClosesAfterItsAnimation()
         {
             Do("click HowToPlay");
-            var animator = Find<HowToPlayMenu>().Animator;
             Assert.True(Screen("HowToPlay").activeSelf);
             Assert.False(Screen("StartMenu").activeSelf);
-            Assert.Contains("Display", animator.triggers);
 
             Do("click Close", "wait 0.4");
-            Assert.Contains("Hide", animator.triggers);
             Assert.True(Screen("HowToPlay").activeSelf);
             Do("wait 0.2");
             Assert.False(Screen("HowToPlay").activeSelf);

@@ -1,5 +1,4 @@
-// Stand-in for the effects pack's EffectSettings: a collision handed to it is raised to its listeners and printed.
-using System;
+// Stand-in for the effects pack's EffectSettings: a collision handed to it is printed.
 using UnityEngine;
 
 public class CollisionInfo
@@ -8,12 +7,8 @@ public class CollisionInfo
 
 public class EffectSettings : MonoBehaviour
 {
-    public event EventHandler<CollisionInfo> CollisionEnter;
-
     public void OnCollisionHandler(CollisionInfo info)
     {
-        if (CollisionEnter != null)
-            CollisionEnter(this, info);
         Debug.Log("EffectSettings: collision raised on " + gameObject.name);
     }
 }

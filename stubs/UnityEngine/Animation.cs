@@ -1,6 +1,4 @@
-// Stand-in for Unity's Animator: it remembers its triggers and plays the clip of a trigger's name, firing its events.
-using System.Collections.Generic;
-
+// Stand-in for Unity's Animator: a trigger plays the clip of its name, firing the clip's events as messages.
 namespace UnityEngine
 {
     public class AnimationEvent
@@ -24,21 +22,11 @@ namespace UnityEngine
     {
         public RuntimeAnimatorController runtimeAnimatorController;
 
-        private readonly List<string> _triggers = new List<string>();
         private AnimationClip _playing;
         private float _clipTime;
 
-        /// <summary>
-        /// The triggers received, oldest first.
-        /// </summary>
-        public IReadOnlyList<string> triggers
-        {
-            get { return _triggers; }
-        }
-
         public void SetTrigger(string name)
         {
-            _triggers.Add(name);
             if (runtimeAnimatorController == null) return;
             foreach (var clip in runtimeAnimatorController.animationClips)
             {

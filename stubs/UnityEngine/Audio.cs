@@ -5,14 +5,10 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        /// <summary>Length in seconds.</summary>
-        public float length { get; private set; }
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             AudioClip clip = new AudioClip();
             clip.name = name;
-            clip.length = frequency > 0 ? (float)lengthSamples / frequency : 0;
             return clip;
         }
     }
@@ -23,20 +19,11 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1;
 
-        private bool _played;
-
-        /// <summary>True once Play has been called; clips never end here.</summary>
-        public bool isPlaying
-        {
-            get { return _played; }
-        }
-
         /// <summary>Prints e.g. "[audio] plays Win" when enabled with a clip set.</summary>
         public void Play()
         {
             if (!enabled || clip == null)
                 return;
-            _played = true;
             bool muted = volume == 0 || AudioListener.volume == 0;
             Console.WriteLine("[audio] plays " + clip.name + (muted ? " (muted)" : ""));
         }

@@ -43,11 +43,6 @@ namespace UnityEngine
             return ReferenceEquals(obj, null) || obj.destroyed;
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return Cloner.Clone(original, null, null);
@@ -110,20 +105,11 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
             Host.Objects.Add(this);
             transform = (Transform)AddRaw(typeof(Transform));
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var type in components) AddComponent(type);
         }
 
         public bool activeSelf
@@ -303,11 +289,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>()
         {
             return m_GameObject.GetComponentsInChildren<T>();
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            m_GameObject.SendMessage(methodName, value);
         }
     }
 

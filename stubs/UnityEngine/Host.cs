@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: messages, the frame loop, coroutines, scene loading and object copies.
+// Stand-in for Unity's player loop, messages, coroutines and yield instructions, scene loading, Instantiate's copies, Time, Input and KeyCode, and SceneManager.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,12 +81,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: Start, FixedUpdate steps for the scaled time that passed, Update, LateUpdate,
-        /// coroutines, the end of the frame, destroys.
+        /// One frame of 1/60 s: Start, FixedUpdate steps for the scaled time that passed, Update,
+        /// LateUpdate, coroutines, the end of the frame, destroys.
         /// </summary>
-        public static void Step(float seconds = 1f / 60f)
+        public static void Step()
         {
-            float scaled = seconds * Time.timeScale;
+            float scaled = 1f / 60f * Time.timeScale;
             RunStarts();
 
             _fixedTimer += scaled;
@@ -274,7 +274,7 @@ namespace UnityEngine
             return found;
         }
 
-        internal static void Log(Exception e, string where)
+        public static void Log(Exception e, string where)
         {
             Errors.Add(e);
             Console.WriteLine("Exception in " + where + ": " + e.GetType().Name + ": " + e.Message);
@@ -447,8 +447,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Space, Return, Escape, UpArrow, DownArrow, RightArrow, LeftArrow,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        DownArrow, RightArrow, LeftArrow, S, X
     }
 
     /// <summary>

@@ -36,13 +36,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public static class Physics
@@ -58,7 +52,7 @@ namespace UnityEngine
                 if (!collider.enabled) continue;
                 float distance = collider.Intersect(ray);
                 if (distance < 0 || (hitInfo.collider != null && distance >= hitInfo.distance)) continue;
-                hitInfo = new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) };
+                hitInfo = new RaycastHit { collider = collider, distance = distance };
             }
             return hitInfo.collider != null;
         }

@@ -98,8 +98,7 @@ namespace UnityEngine
     public enum TextureFormat
     {
         RGB24,
-        RGBA32,
-        ARGB32
+        RGBA32
     }
 
     /// <summary>Base of the textures; pixels are stored row by row, row 0 at the bottom.</summary>
@@ -130,13 +129,6 @@ namespace UnityEngine
         {
             _format = format;
             Resize(width, height);
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            x = Math.Clamp(x, 0, width - 1);
-            y = Math.Clamp(y, 0, height - 1);
-            return pixels[y * width + x];
         }
 
         /// <summary>
@@ -330,11 +322,6 @@ namespace UnityEngine
             }
         }
 
-        public float aspect
-        {
-            get { return (float)Screen.width / Screen.height; }
-        }
-
         /// <summary>Nothing is drawn: the target is filled with the background colour.</summary>
         public void Render()
         {
@@ -379,7 +366,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps its settings and whether it plays; no particles are simulated.</summary>
+    /// <summary>Keeps its settings; a play does nothing, no particles are simulated.</summary>
     [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component
     {
@@ -392,13 +379,6 @@ namespace UnityEngine
         [SerializeField]
         private Gradient _colorOverLifetime = new Gradient();
 
-        private bool _playing;
-
-        public bool isPlaying
-        {
-            get { return _playing; }
-        }
-
         public ColorOverLifetimeModule colorOverLifetime
         {
             get { return new ColorOverLifetimeModule(this); }
@@ -406,23 +386,10 @@ namespace UnityEngine
 
         public void Play()
         {
-            _playing = true;
         }
 
         public void Play(bool withChildren)
         {
-            if (!withChildren)
-            {
-                Play();
-                return;
-            }
-            foreach (ParticleSystem system in GetComponentsInChildren<ParticleSystem>())
-                system.Play();
-        }
-
-        public void Stop()
-        {
-            _playing = false;
         }
 
         /// <summary>Writes through to the system it came from.</summary>
@@ -475,7 +442,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Colour and alpha keys over 0..1, blended linearly; white and opaque by default.</summary>
+    /// <summary>Colour and alpha keys over 0..1; white and opaque by default.</summary>
     [Serializable]
     public class Gradient
     {
@@ -497,41 +464,6 @@ namespace UnityEngine
             this.alphaKeys = (GradientAlphaKey[])alphaKeys.Clone();
             Array.Sort(this.colorKeys, (a, b) => a.time.CompareTo(b.time));
             Array.Sort(this.alphaKeys, (a, b) => a.time.CompareTo(b.time));
-        }
-
-        public Color Evaluate(float time)
-        {
-            Color c = Color.white;
-            if (colorKeys.Length > 0)
-            {
-                int i = Segment(colorKeys.Length, k => colorKeys[k].time, time);
-                GradientColorKey a = colorKeys[i];
-                GradientColorKey b = colorKeys[Math.Min(i + 1, colorKeys.Length - 1)];
-                c = Color.Lerp(a.color, b.color, Fraction(a.time, b.time, time));
-            }
-            float alpha = 1;
-            if (alphaKeys.Length > 0)
-            {
-                int i = Segment(alphaKeys.Length, k => alphaKeys[k].time, time);
-                GradientAlphaKey a = alphaKeys[i];
-                GradientAlphaKey b = alphaKeys[Math.Min(i + 1, alphaKeys.Length - 1)];
-                alpha = Mathf.Lerp(a.alpha, b.alpha, Fraction(a.time, b.time, time));
-            }
-            return new Color(c.r, c.g, c.b, alpha);
-        }
-
-        // Index of the last key at or before time (0 if time is before them all).
-        private static int Segment(int count, Func<int, float> keyTime, float time)
-        {
-            int i = 0;
-            while (i + 1 < count && keyTime(i + 1) <= time)
-                i++;
-            return i;
-        }
-
-        private static float Fraction(float from, float to, float time)
-        {
-            return to > from ? Mathf.Clamp01((time - from) / (to - from)) : 0;
         }
     }
 }

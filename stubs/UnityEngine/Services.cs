@@ -34,14 +34,9 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor,
-        OSXPlayer,
-        WindowsPlayer,
-        WindowsEditor,
         IPhonePlayer,
         Android,
-        LinuxPlayer,
-        LinuxEditor
+        LinuxPlayer
     }
 
     public static class Application
@@ -116,17 +111,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Write(key, StringType, value ?? "");
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Read().ContainsKey(key);
-        }
-
-        public static void DeleteAll()
-        {
-            if (File.Exists(FilePath))
-                File.Delete(FilePath);
         }
 
         private static void Write(string key, string type, string value)

@@ -19,8 +19,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
-        string userName { get; }
     }
 }
 
@@ -111,17 +109,9 @@ namespace UnityEngine
 
         private class LocalUser : ILocalUser
         {
-            public bool authenticated { get; private set; }
-
-            public string userName
-            {
-                get { return "LocalPlayer"; }
-            }
-
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = true;
-                Console.WriteLine("[social] signed in as " + userName);
+                Console.WriteLine("[social] signed in as LocalPlayer");
                 if (callback != null)
                     callback(true);
             }

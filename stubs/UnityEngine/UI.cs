@@ -10,18 +10,12 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>A rectangle of a texture.</summary>
+    /// <summary>A rectangle of a texture; only its name is kept.</summary>
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            Sprite sprite = new Sprite();
-            sprite.texture = texture;
-            sprite.rect = rect;
-            return sprite;
+            return new Sprite();
         }
     }
 }
@@ -59,11 +53,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             Listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            Listeners.Remove(call);
         }
 
         public void AddPersistentListener(Object target, string methodName, object argument = null)
@@ -118,11 +107,6 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public Color color = Color.white;
-
-        public RectTransform rectTransform
-        {
-            get { return (RectTransform)transform; }
-        }
     }
 
     [RequireComponent(typeof(RectTransform))]
