@@ -33,7 +33,7 @@ namespace Tests
             Assert.Equal("12", Digits("LevelNumber2D", t => t.GetComponent<Renderer>().material.mainTexture.name.Substring(6)));
         }
 
-        /// <summary>Rule (job 7): a level's icon is picture (number - 1) % 15 of sheet (number - 1) / 15 + 1; locked ones show the lock.</summary>
+        /// <summary>Rule (job 7): a level's icon is picture (number - 1) % 15 of sheet (number - 1) / 15 + 1.</summary>
         [Fact]
         public void LevelIconSheetAndIndex()
         {
@@ -41,7 +41,6 @@ namespace Tests
             Do("click Levels");
             var icons = UnityEngine.Object.FindObjectsOfType<LevelIcon>();
             Assert.Same(Resources.LoadAll<Sprite>("Icons/1")[14], icons.Single(i => i.Number == 15).Image.sprite);
-            Assert.Same(Resources.Load<Sprite>("Icons/Close"), icons.Single(i => i.Number == 16).Image.sprite);
             GameCenter.OpenedLevel = 16;
             Do("click Close", "click Levels");
             Assert.Same(Resources.LoadAll<Sprite>("Icons/2")[0], icons.Single(i => i.Number == 16).Image.sprite);

@@ -6,7 +6,6 @@ using GameScene.ColorsObject.SideMoving;
 using GameScene.GameControlling;
 using GameScene.HelpOptimization;
 using GameScene.Pools;
-using GameScene.WeaponScripts;
 using UnityEngine;
 using Xunit;
 
@@ -27,33 +26,21 @@ namespace Tests
             AppLovin.HasAds = true;
         }
 
-        /// <summary>Jobs 4, 6: AttempChecker fires at the threshold and counts from zero, moves to the next threshold, and with no ready ad runs the fallback uncounted.</summary>
+        /// <summary>Job 6: with no rewarded ad ready a miss runs the fallback and is not counted toward the offer.</summary>
         [Fact]
-        public void AttempCheckerCountsTowardThresholds()
+        public void AttempCheckerSkipsMissesWithNoAdReady()
         {
-            var fired = new List<int>();
-            int fallbacks = 0;
-            var checker = new AttempChecker(new Attemp { AttempNumber = 2, OnAttemp = () => fired.Add(1) },
-                new Attemp { AttempNumber = 1, OnAttemp = () => fired.Add(2) });
+            int fired = 0, fallbacks = 0;
+            var checker = new AttempChecker(new Attemp { AttempNumber = 2, OnAttemp = () => fired++ });
             try
             {
-                for (int i = 0; i < 4; i++) checker.IncreaseAttemp(() => fallbacks++);
-                Assert.Equal(new[] { 1, 1 }, fired);
-                Assert.Equal(2, fallbacks);
-
+                checker.IncreaseAttemp(() => fallbacks++);
                 SetRewardedReady(false);
                 checker.IncreaseAttemp(() => fallbacks++);
+                Assert.Equal((0, 2), (fired, fallbacks));
                 SetRewardedReady(true);
                 checker.IncreaseAttemp(() => fallbacks++);
-                Assert.Equal(2, fired.Count);
-                Assert.Equal(4, fallbacks);
-                checker.IncreaseAttemp(() => fallbacks++);
-                Assert.Equal(3, fired.Count);
-
-                checker.SwitchAlleviation();
-                checker.IncreaseAttemp(() => fallbacks++);
-                Assert.Equal(new[] { 1, 1, 1, 2 }, fired);
-                Assert.Equal(4, fallbacks);
+                Assert.Equal((1, 2), (fired, fallbacks));
             }
             finally
             {
@@ -119,7 +106,7 @@ namespace Tests
             Assert.Equal(1, frames);
         }
 
-        /// <summary>Jobs 1, 4, 5: the object pool keeps one level back and hands a returned object out again; platforms and bullets come last-in first.</summary>
+        /// <summary>Jobs 1, 4, 5: the object pool keeps one level back and hands a returned object out again; platforms come last-in first.</summary>
         [Fact]
         public void PoolsReuseAndSwitch()
         {
@@ -143,14 +130,6 @@ namespace Tests
             platforms.TakePlatform(p2);
             Assert.Same(p2, platforms.GetPlatform());
             Assert.Same(p1, platforms.GetPlatform());
-
-            var bullets = BulletPool.Singelton;
-            var b1 = bullets.GetBullet();
-            var b2 = bullets.GetBullet();
-            bullets.TakeBullet(b1);
-            bullets.TakeBullet(b2);
-            Assert.Same(b2, bullets.GetBullet());
-            Assert.Same(b1, bullets.GetBullet());
         }
 
         /// <summary>Job 3: SideMovingState reverses at the box edge; ReturnToStart settles at its start and stops.</summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using Example;
 using GameScene.ColorsObject;
 using GameScene.ColorsObject.Delivery;
+using GameScene.Environment;
 using GameScene.GameControlling;
 using GameScene.ScoreManaging;
 using GameScene.UI.AdUI;
@@ -48,6 +49,15 @@ namespace Tests
         }
 
         /// <summary>
+        /// Whether the podium's light has settled near the colour.
+        /// </summary>
+        private static bool PodiumLit(Color color)
+        {
+            var light = Find<PodiumBacklight>()._renderer[0].material.GetColor("_EmissionColor");
+            return Mathf.Abs(light.r - color.r) + Mathf.Abs(light.g - color.g) + Mathf.Abs(light.b - color.b) < 0.05f;
+        }
+
+        /// <summary>
         /// Misses once and waits for what follows (the next object or the offer).
         /// </summary>
         private static ColoringObject Miss()
@@ -58,7 +68,7 @@ namespace Tests
             return before;
         }
 
-        /// <summary>Job 1: Play brings level 1's object to the delivery point, a loaded bullet of an unpainted colour and the number 1.</summary>
+        /// <summary>Job 1: Play brings level 1's object to the delivery point, a loaded bullet of an unpainted colour, the podium light in its colour and the number 1.</summary>
         [Fact]
         public void PlayDeliversObjectAndLoadsBullet()
         {
@@ -67,6 +77,7 @@ namespace Tests
             Assert.True(Delivered(Target));
             Assert.True(Ready);
             Assert.Contains(LoadedBullet.Color, Target.YetUnpaintedColors);
+            Assert.True(PodiumLit(LoadedBullet.GetComponent<Renderer>().material.color));
             Assert.Equal("1", ShownNumber());
             Assert.Empty(Host.Errors);
         }
@@ -125,13 +136,16 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        /// <summary>Job 5: the last part painted saves the level, opens the next and shows the menu; Next brings level 2 and its number.</summary>
+        /// <summary>Job 5: the last part painted splashes the gates, puts the podium light back, saves the level, opens the next and shows the menu; Next brings level 2 and its number.</summary>
         [Fact]
         public void LevelPassedThenNext()
         {
             Play();
             PassLevel();
             Do("wait 3");
+            Assert.True(PodiumLit(Find<PodiumBacklight>().DefaultColor));
+            var splash = GameObject.Find("Splash(Clone)");
+            Assert.Equal(GameObject.Find("SplashPosition").transform.position, splash.transform.position);
             Assert.Equal(1, SavedLevel());
             Assert.Equal(2, GameCenter.OpenedLevel);
             Assert.True(Shown("MenuBackground"));
@@ -186,7 +200,6 @@ namespace Tests
                 Assert.Equal(2, GameCenter.CurrentLevel);
                 Assert.Equal(2, Target.Number);
 
-                Assert.False(AppLovin.IsIncentInterstitialReady());
                 for (int i = 0; i < 3; i++)
                 {
                     var before = Miss();

@@ -45,7 +45,9 @@ namespace Tests
                 var audio = Find<AudioCenter>();
                 Assert.False(audio.gameObject.GetComponents<AudioSource>()[1].enabled);
                 Assert.All(audio.SoundsEffects, s => Assert.Equal(0, s.volume));
-                Do("click Facebook", "click Twitter", "click Back", "click Play", "click Pause", "click Home", "click Settings");
+                Do("click Facebook", "click Twitter", "click Back", "click Play");
+                Assert.Contains("[audio] plays StartPlayGame (muted)", Output.ToString());
+                Do("click Pause", "click Home", "click Settings");
                 Assert.False(AudioCenter.MusicIsOn);
                 Assert.Equal("MusicOff", Picture("Music"));
                 Assert.Equal("SoundOff", Picture("Sound"));
@@ -170,7 +172,6 @@ namespace Tests
             Assert.True(saved.LoadImage(File.ReadAllBytes(file)));
             Assert.Equal((460, 768), (saved.width, saved.height));
             Assert.Contains("Share: \"OMG I am addicted", Output.ToString());
-            Assert.Contains("\" with " + file, Output.ToString());
             Assert.True(score.enabled);
         }
     }

@@ -117,6 +117,7 @@ namespace Tests
 
             Do("wait 1", "click Next", "wait 6");
             Miss();
+            Assert.Equal(0, PlayerPrefs.GetInt("_sniperAttemp"));
             Assert.DoesNotContain("luckless_2", Text);
             Miss();
             Assert.Contains("[social] achievement luckless_2 at 100%", Text);
