@@ -157,7 +157,7 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        /// <summary>Job 6: the 3rd miss offers help, Skip brings the next object, watching gives 0.65 speed, the next offer skips the level; with no ad ready misses only bring the next object.</summary>
+        /// <summary>Job 6: the 3rd miss offers help, Skip brings the next object, an ad closed early gives nothing, watching gives 0.65 speed, the next offer skips the level; with no ad ready misses only bring the next object.</summary>
         [Fact]
         public void HelpAfterMisses()
         {
@@ -180,6 +180,10 @@ namespace Tests
                 Miss();
                 Assert.True(offer.activeSelf);
                 Assert.Equal("SlowerTurning", offer.GetComponent<AlleviateMenu>().Display.sprite.name);
+                // Closed before the end: no reward approved, so no help and the offer stays.
+                Do("send ApplovinListener onAppLovinEventReceived HIDDENREWARDED", "wait 1");
+                Assert.True(offer.activeSelf);
+                Assert.Equal(AlleviationType.None, Find<AlleviationChecker>().AlleviationType);
 
                 Do("click Watch", "wait 5");
                 Assert.False(offer.activeSelf);

@@ -101,7 +101,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 13: sniper, luckless, televiewer and regular achievements under their ids; leaderboard posts, login and screens.</summary>
+        /// <summary>Job 13: sniper, luckless, televiewer and regular (once a day) achievements under their ids; leaderboard posts, login and screens.</summary>
         [Fact]
         public void AchievementsAndLeaderboard()
         {
@@ -130,6 +130,7 @@ namespace Tests
             Assert.Contains("[social] achievement televiewer_3 at 100%", Text);
 
             Assert.DoesNotContain("regular_1", Text);
+            PlayerPrefs.SetString("lastDay", DateTime.Now.Date.AddTicks(-1).ToBinary().ToString());
             Do("click Pause", "click Home", "send LeaderBoardUI OnLogin x", "click Achievements", "click Leaderboard");
             Assert.Contains("[social] achievement regular_1 at 100%", Text);
             Assert.Contains("Authenticated to the leaderboard", Text);
@@ -144,6 +145,8 @@ namespace Tests
             int posts = Count("[social] score");
             Host.SendToAll("OnApplicationQuit");
             Assert.Equal(posts + 1, Count("[social] score"));
+            Host.LoadScene(1);
+            Assert.Equal(1, PlayerPrefs.GetInt("days"));
             PlayerPrefs.SetString("lastDay", DateTime.Now.AddDays(-2).ToBinary().ToString());
             Host.LoadScene(1);
             Assert.Equal(0, PlayerPrefs.GetInt("days"));
@@ -151,7 +154,7 @@ namespace Tests
             Assert.DoesNotContain("is not on screen", Text);
         }
 
-        /// <summary>Job 14: every 5th miss an interstitial unless no ads are saved; the banner; AdsController kept once; UnityAdsManager rewards only Finished.</summary>
+        /// <summary>Job 14: every 5th miss an interstitial unless no ads are saved; the banner; AdsController kept once; UnityAdsManager starts with the platform's id and rewards only Finished.</summary>
         [Fact]
         public void AdsShowAtTheirTimes()
         {
@@ -176,9 +179,12 @@ namespace Tests
 
             int rewarded = 0, closed = 0;
             var unityAds = GameObject.Find("AdsCenter").GetComponent<UnityAdsManager>();
-            unityAds.Init(() => rewarded++, () => closed++, null, null);
+            unityAds.UnityAds_iOSid = 2;
             try
             {
+                Application.platform = RuntimePlatform.IPhonePlayer;
+                unityAds.Init(() => rewarded++, () => closed++, null, null);
+                Assert.Contains("Unity Ads: initialised game 2", Text);
                 unityAds.DisplayRewardedAd();
                 Assert.Equal((1, 0), (rewarded, closed));
                 Advertisement.NextResult = ShowResult.Skipped;
@@ -190,11 +196,12 @@ namespace Tests
             }
             finally
             {
+                Application.platform = RuntimePlatform.Android;
                 Advertisement.NextResult = ShowResult.Finished;
             }
         }
 
-        /// <summary>Job 15: X wins, Replace adds PartTriggers, effect collisions, PageLoader fallback, material pool, the Chit.</summary>
+        /// <summary>Job 15: X wins, Replace adds PartTriggers, effect collisions, PageLoader fallback (an earlier pause not counted), material pool, the Chit.</summary>
         [Fact]
         public void DeveloperTools()
         {
@@ -225,6 +232,7 @@ namespace Tests
 
             Do("click Pause", "click Home", "click Settings");
             var loader = SceneBuilder.Screens["Settings"].GetComponent<PageLoader>();
+            Host.SendToAll("OnApplicationPause", false);
             loader.LoadPage("fb://page/1", "https://facebook.com/1");
             Do("wait 0.9");
             Assert.DoesNotContain("OpenURL: https://facebook.com/1", Text);

@@ -7,6 +7,7 @@ namespace AdsManaging
     {
 
         Action _onAdShowed, _onAdClosed, _onInterStartShow, _onInterShowed;
+        bool _rewardApproved;
 
         public void Init(Action onAdShowed, Action onAdClosed, Action onInterstStartShow, Action onIntersitialWasShow)
         {
@@ -24,7 +25,7 @@ namespace AdsManaging
         {
             if (ev.Contains("REWARDAPPROVED")) //покажа как была просмотрена
             {
-
+                _rewardApproved = true;
             }
             else if (ev.Contains("LOADEDREWARDED")) //была успешно загружена
             {
@@ -39,9 +40,10 @@ namespace AdsManaging
 
             else if (ev.Contains("HIDDENREWARDED")) //закрыта после просмотра или не досмотра
             {
-                // a rewarded ad has been displayed
+                // a rewarded ad has been displayed; it rewards only if it was watched to the end
                 AppLovin.LoadRewardedInterstitial();
-                _onAdShowed();
+                if (_rewardApproved) _onAdShowed();
+                _rewardApproved = false;
                 print("REWARD VIDEO SHOWED");
             }
 

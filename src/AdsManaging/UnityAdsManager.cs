@@ -16,7 +16,8 @@ namespace AdsManaging
         {
             InitCallbacks(onRewardAdShowed, onRewardAdClosed, onInterstStart, onInterstEnd);
             // The second argument false keeps test mode off.
-            Advertisement.Initialize(UnityAds_AndroidID.ToString(), false);
+            int gameId = Application.platform == RuntimePlatform.IPhonePlayer ? UnityAds_iOSid : UnityAds_AndroidID;
+            Advertisement.Initialize(gameId.ToString(), false);
 
         }
 

@@ -66,7 +66,7 @@ namespace GameScene.ColorsObject{
 			// With CircleCount 1 the blink stops after two arrivals: once at the paint colour,
 			// once back at the start colour.
 			if (_blickCount == CircleCount * 2) { _make = false; return; }
-			_targetColor = _startColor;
+			_targetColor = _blickCount % 2 == 1 ? _startColor : _color;
 			_rend.material.mainTexture = _texture;
 		}
 

@@ -28,6 +28,7 @@ namespace GameScene.ColorsObject {
     private Vector3 _defaultScale;
     private Vector3 _startRotation;
     private bool _checkResult;
+    private bool _listingColors;
 
     private ParticleSystem[] _explosionParticles;
     public event Action<ColoringObject> PartlyPainted;
@@ -61,6 +62,7 @@ namespace GameScene.ColorsObject {
     public void Init(AlleviationChecker alleviationChecker) {
       RotationController.Init(alleviationChecker);
       // The colours become targets one by one, five time units apart, in the order of Parts.
+      _listingColors = true;
       CoroutineSimulator.Singelton.Run(InitUnpaitedColor, 5);
 
       for (int i = 0; i < Parts.Length; i++) {
@@ -70,7 +72,8 @@ namespace GameScene.ColorsObject {
 
     private void InitUnpaitedColor() {
       // Count doubles as the next index, so this needs Parts to be non-empty and stops once every
-      // colour is listed.
+      // colour is listed, or once Reset has emptied the list.
+      if (!_listingColors) { return; }
       YetUnpaintedColors.Add(_allColors[YetUnpaintedColors.Count]);
 
       if (YetUnpaintedColors.Count < _allColors.Length) {
@@ -154,6 +157,7 @@ namespace GameScene.ColorsObject {
       // Moved far out of view while the parts reset over the next frames.
       _trasnf.position = new Vector3(1000, 1000, 1000);
       YetUnpaintedColors.Clear();
+      _listingColors = false;
 
       for (int i = 0; i < Parts.Length; i++) {
         Parts[i].transform.parent = _trasnf;

@@ -9,14 +9,14 @@ public class ColorsContainer : MonoBehaviour {
 
 	void Awake()
 	{
-		// The newest instance replaces the last, and OnDestroy clears it so no destroyed container
-		// is left behind.
+		// The newest instance replaces the last, and its OnDestroy clears it so no destroyed
+		// container is left behind.
 		Instance = this;
 	}
 
 	void OnDestroy()
 	{
-		Instance = null;
+		if (Instance == this) Instance = null;
 	}
 
 }

@@ -90,11 +90,16 @@ namespace GameScene.GameControlling
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new PlayerDataBinder();
                 FileStream fs = File.Open(Path, FileMode.Open, FileAccess.Read);
+                try
+                {
+                    var data = bf.Deserialize(fs) as PlayerData;
 
-                var data = bf.Deserialize(fs) as PlayerData;
-                fs.Close();
-
-                return data;
+                    return data;
+                }
+                finally
+                {
+                    fs.Close();
+                }
             }
 
             return new PlayerData();

@@ -58,7 +58,7 @@ namespace GameScene.Socials
     }
 
     /// <summary>
-    /// Counts launches that come less than 24 hours after the previous one.
+    /// Counts launches that come on a new day less than 24 hours after the previous one.
     /// </summary>
     public class RegularPlayingAchivementCenter : MonoBehaviour
     {
@@ -87,11 +87,15 @@ namespace GameScene.Socials
            // makes Convert.ToInt64 throw.
            var lastDate = DateTime.FromBinary(Convert.ToInt64(saved));
 
-            // Two launches an hour apart add 1; a gap of 24 hours or more resets to 0, not 1.
+            // Two launches an hour apart on different days add 1, on the same day nothing; a gap of
+            // 24 hours or more resets to 0, not 1.
             if (now.Subtract(lastDate).TotalHours < 24)
             {
-                _days++;
-                CheckMaybeAchivementHere(_days);
+                if (now.Date != lastDate.Date)
+                {
+                    _days++;
+                    CheckMaybeAchivementHere(_days);
+                }
             }
             else
             {

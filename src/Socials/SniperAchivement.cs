@@ -18,11 +18,11 @@ namespace GameScene.Socials
         }
 
         /// <summary>
-        /// Always reports full completion; the callback argument is not passed on.
+        /// Always reports full completion; the result goes to onSuccess, then to the callback.
         /// </summary>
         public void ReportProgress(Action<bool> callback)
         {
-            Social.ReportProgress(id, 100, onSuccess);
+            Social.ReportProgress(id, 100, onSuccess + callback);
         }
 
         private void onSuccess(bool successed)

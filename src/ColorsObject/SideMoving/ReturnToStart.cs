@@ -18,9 +18,9 @@ namespace GameScene.ColorsObject.SideMoving
         public override void Move()
         {
             if (_done) return;
-            // Slerp with a fixed fraction eases toward the point and never gets there exactly, so
+            // Lerp with a fixed fraction eases toward the point and never gets there exactly, so
             // the 0.005 distance test ends the motion.
-            Platform.position = Vector3.Slerp(Platform.position, _startPos, _speed * Time.fixedDeltaTime);
+            Platform.position = Vector3.Lerp(Platform.position, _startPos, _speed * Time.fixedDeltaTime);
             if (Vector3.Distance(Platform.position, _startPos) < 0.005f)
             {
                 _done = true;

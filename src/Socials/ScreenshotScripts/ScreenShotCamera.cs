@@ -58,6 +58,7 @@ namespace GameScene.Socials.ScreenshotScripts
             Destroy(rt);
             Camera.transform.localPosition -= _camDeviation;
             var bytes = screenShot.EncodeToJPG();
+            Destroy(screenShot);
             // Cleared before the callback so a callback that calls MakeScreenShot again arms a new
             // capture.
             _make = false;

@@ -49,6 +49,7 @@ namespace GameScene.UI.IntermedaiteMenu
             sharedPart.ReadPixels(new Rect(startX, startPosY, width, height),0,0); 
             
             var bytes = sharedPart.EncodeToPNG();
+            Destroy(sharedPart);
             string filename = "ScreenShot.png";
             Debug.Log(Application.persistentDataPath + "/" + filename);
             // The share call below is given only text, so the image is found through this fixed

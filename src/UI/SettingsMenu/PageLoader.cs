@@ -18,6 +18,7 @@ namespace GameScene.UI.SettingsMenu
         /// </summary>
         private IEnumerator OpenPage(string linkForApp, string linkForBrowser)
         {
+            leftApp = false;
             Application.OpenURL(linkForApp);
             yield return new WaitForSeconds(1f);
 
