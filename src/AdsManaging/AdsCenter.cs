@@ -26,16 +26,16 @@ namespace AdsManaging
         /// Call once: each call makes another listener object and adds another MissShot
         /// subscription.
         /// </summary>
-        public void Init(Action onShowFinished, Action onFailed, Action onIntertsStart, Action onInterstitEnd)
+        public void Init(Action onShowFinished, Action onFailed, Action onInterstStart, Action onInterstEnd)
         {
             _onSkip = onFailed;
-            _pauseGame = onIntertsStart;
+            _pauseGame = onInterstStart;
             // The SDK is handed this name, so the listener object must keep it for events to be
             // delivered.
             var appLovinListener = "ApplovinListener";
             GameObject obj = new GameObject(appLovinListener);
             var listener = obj.AddComponent<MyAppLovinListener>();
-            listener.Init(onShowFinished, onFailed, onIntertsStart, onInterstitEnd);
+            listener.Init(onShowFinished, onFailed, onInterstStart, onInterstEnd);
             AppLovin.SetUnityAdListener(appLovinListener);
 
 

@@ -90,15 +90,15 @@ namespace GameScene.AudioManaging{
 
         public void TurnSoundEffects(bool isOn) {
             // Converts the flag to volume 1 or 0, so effects are muted rather than stopped.
-            var ambient = System.Convert.ToInt16(isOn);
+            var volume = System.Convert.ToInt16(isOn);
             foreach (var item in SoundsEffects) {
-                item.volume = ambient;
+                item.volume = volume;
             }
         }
 
-        public void BackgroundSound(bool enabl) {
+        public void BackgroundSound(bool isOn) {
             // Disabling the component silences the looping music; it resumes when enabled again.
-            _backGround.enabled = enabl;
+            _backGround.enabled = isOn;
         }
     }
 }

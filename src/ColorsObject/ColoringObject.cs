@@ -24,7 +24,7 @@ namespace GameScene.ColorsObject {
     public List<GameColor> YetUnpaintedColors = new List<GameColor>();
 
     private GameColor[] _allColors;
-    private Transform _trasnf;
+    private Transform _transf;
     private Vector3 _defaultScale;
     private Vector3 _startRotation;
     private bool _checkResult;
@@ -36,16 +36,16 @@ namespace GameScene.ColorsObject {
     public event Action<ColoringObject> Exploded;
 
     private void Awake() {
-      _trasnf = transform;
-      _defaultScale = _trasnf.localScale;
-      _startRotation = _trasnf.eulerAngles;
+      _transf = transform;
+      _defaultScale = _transf.localScale;
+      _startRotation = _transf.eulerAngles;
 
       _explosionParticles = new ParticleSystem[ExplotionPrefabs.Length];
 
       for (int i = 0; i < _explosionParticles.Length; i++) {
         _explosionParticles[i] = (ParticleSystem)Instantiate(ExplotionPrefabs[i], ExplotionPosition.position, 
                                                              Quaternion.identity);
-        _explosionParticles[i].transform.parent = _trasnf;
+        _explosionParticles[i].transform.parent = _transf;
       }
 
       for (int i = 0; i < Parts.Length; i++) {
@@ -155,18 +155,18 @@ namespace GameScene.ColorsObject {
 
     public void Reset() {
       // Moved far out of view while the parts reset over the next frames.
-      _trasnf.position = new Vector3(1000, 1000, 1000);
+      _transf.position = new Vector3(1000, 1000, 1000);
       YetUnpaintedColors.Clear();
       _listingColors = false;
 
       for (int i = 0; i < Parts.Length; i++) {
-        Parts[i].transform.parent = _trasnf;
+        Parts[i].transform.parent = _transf;
         // Parts are reset three frames apart: with 4 parts, at frames 3, 6, 9 and 12.
         ResetPart(Parts[i], (i + 1) * 3);
       }
 
       for (int i = 0; i < _explosionParticles.Length; i++) {
-        _explosionParticles[i].transform.parent = _trasnf;
+        _explosionParticles[i].transform.parent = _transf;
         _explosionParticles[i].transform.localPosition = Vector3.zero;
       }
       // Waits 5 frames per part, longer than the last part reset at 3 per part, before returning
@@ -179,9 +179,9 @@ namespace GameScene.ColorsObject {
     }
 
     private void ContinueResetObject() {
-      _trasnf.parent = null;
-      _trasnf.eulerAngles = _startRotation;
-      _trasnf.localScale = _defaultScale;
+      _transf.parent = null;
+      _transf.eulerAngles = _startRotation;
+      _transf.localScale = _defaultScale;
 
       // Every handler is removed so a reused object raises no events to listeners from an earlier
       // round.

@@ -37,10 +37,10 @@ namespace GameScene.GameControlling
         private void Start()
         {
             AlleviationType = AlleviationType.None;
-            InitAllevation();
+            InitAlleviation();
         }
 
-        private void InitAllevation()
+        private void InitAlleviation()
         {
             var attemps = new Attemp[Attemps.Length];
             for (int i = 0; i < Attemps.Length; i++)
@@ -64,7 +64,7 @@ namespace GameScene.GameControlling
         /// Moves one step along the alleviation enum and stops at SkipLevel. The order of enum
         /// values sets the order of offers.
         /// </summary>
-        public void IncreaseAlliviation()
+        public void IncreaseAlleviation()
         {
             if (AlleviationType == AlleviationType.SkipLevel)
             {

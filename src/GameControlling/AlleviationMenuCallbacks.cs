@@ -17,7 +17,7 @@ namespace GameScene.GameControlling
             _prevVolume = AudioListener.volume;
             // The ads callbacks are wired here: rewarded finish or fail, and interstitial start
             // and stop.
-            AdsCenter.Init(OnRewardFinished, OnRewardFailed, OnInterstStart, OnIntesrtStop);
+            AdsCenter.Init(OnRewardFinished, OnRewardFailed, OnInterstStart, OnInterstStop);
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace GameScene.GameControlling
         /// </summary>
         public void OnRewardFinished()
         {
-            AlleviationChecker.IncreaseAlliviation();
+            AlleviationChecker.IncreaseAlleviation();
             if (AlleviationChecker.AlleviationType == AlleviationType.SkipLevel)
             {
                 GameCenter.SkipLevel();
@@ -72,7 +72,7 @@ namespace GameScene.GameControlling
             AudioListener.volume = _prevVolume;
         }
 
-        private void OnIntesrtStop()
+        private void OnInterstStop()
         {
             RunGame();
         }

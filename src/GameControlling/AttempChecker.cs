@@ -19,7 +19,7 @@ namespace GameScene.GameControlling
         private readonly List<Attemp> _targetAttemps;
         private int _attemp;
 
-        private int _currentAlliviation = 0;
+        private int _currentAlleviation = 0;
 
         public AttempChecker(params Attemp[] targetAttemps)
         {
@@ -46,9 +46,9 @@ namespace GameScene.GameControlling
 
             // Equality is used, not a range. After firing, the count resets so the same step can
             // offer again.
-            if (_attemp == _targetAttemps[_currentAlliviation].AttempNumber)
+            if (_attemp == _targetAttemps[_currentAlleviation].AttempNumber)
             {
-                _targetAttemps[_currentAlliviation].OnAttemp();
+                _targetAttemps[_currentAlleviation].OnAttemp();
                 _attemp = 0;
             }
             else
@@ -60,12 +60,12 @@ namespace GameScene.GameControlling
 
         public void SwitchAlleviation()
         {
-            _currentAlliviation++;
+            _currentAlleviation++;
         }
 
         public void Reset()
         {
-            _currentAlliviation = 0;
+            _currentAlleviation = 0;
             _attemp = 0;
         }
     }

@@ -20,9 +20,9 @@ namespace GameScene.GameControlling
         /// </summary>
         public void MakeEffect()
         {
-            var prefab = Instantiate(EffectPrefab);
-            prefab.transform.position = _camera.ScreenToWorldPoint(Nail.position);
-            prefab.transform.position += _camera.ScreenPointToRay(Nail.position).direction * EffectDistanceFromScreen;
+            var effect = Instantiate(EffectPrefab);
+            effect.transform.position = _camera.ScreenToWorldPoint(Nail.position);
+            effect.transform.position += _camera.ScreenPointToRay(Nail.position).direction * EffectDistanceFromScreen;
         }
     }
 }

@@ -62,11 +62,11 @@ namespace GameScene.GameControlling
                 
                 // Centres the row on PointForNumber: three digits at spacing 0.7 start 0.7 to the
                 // left.
-                var startPosiotn = PointForNumber.position - new Vector3((trans.Length - 1) * NumberSpace / 2, 0, 0);
+                var startPosition = PointForNumber.position - new Vector3((trans.Length - 1) * NumberSpace / 2, 0, 0);
                 for (int i = 0; i < trans.Length; i++)
                 {
                     trans[i].parent = _number3D.transform;
-                    trans[i].position = startPosiotn + new Vector3(i * NumberSpace, 0, 0);
+                    trans[i].position = startPosition + new Vector3(i * NumberSpace, 0, 0);
                 }
             }
         }

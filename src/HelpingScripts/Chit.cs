@@ -33,7 +33,7 @@ namespace GameScene.HelpingScripts
 
         private void Update()
         {
-            if (Input.GetMouseButtonDown(0) && IsTargteAreaPressed())
+            if (Input.GetMouseButtonDown(0) && IsTargetAreaPressed())
             {
                 _check = true;
                 _timer = 0;
@@ -55,13 +55,13 @@ namespace GameScene.HelpingScripts
             }
         }
 
-        private bool IsTargteAreaPressed()
+        private bool IsTargetAreaPressed()
         {
             // On a 1080 by 1920 screen the zone is x below 135 and y above 1536.
-            var targertArea = Screen.width/8f;
+            var targetArea = Screen.width/8f;
             var ePointZone = Screen.height*0.8f;
 
-            return (Input.mousePosition.x < targertArea && Input.mousePosition.y > ePointZone);
+            return (Input.mousePosition.x < targetArea && Input.mousePosition.y > ePointZone);
         }
 
         void Activate()

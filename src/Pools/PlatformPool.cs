@@ -16,7 +16,7 @@ namespace GameScene.Pools
         public DeliveryPlatform PlatformPrefab;
         public DeliveryCenter DeliveryCenter; 
         
-        private Transform _trasnf;
+        private Transform _transf;
         private List<DeliveryPlatform> _pool;
 
         public int Count = 3;
@@ -24,7 +24,7 @@ namespace GameScene.Pools
         private void Awake()
         {
             _pool = new List<DeliveryPlatform>();
-            _trasnf = transform;
+            _transf = transform;
             _singelton = this;
             ExtendPool(Count);
         }
@@ -33,26 +33,26 @@ namespace GameScene.Pools
         {
             for (int i = 0; i < count; i++)
             {
-                var rotateCenter = Instantiate(PlatformPrefab);
-                rotateCenter.transform.parent = _trasnf;
-                _pool.Add(rotateCenter);
+                var platform = Instantiate(PlatformPrefab);
+                platform.transform.parent = _transf;
+                _pool.Add(platform);
 
                 // Positions are copied now, so later moves of those points do not reach pooled
                 // platforms.
-                rotateCenter.Init(DeliveryCenter.Gates, DeliveryCenter.DeliveryPoint.position,
+                platform.Init(DeliveryCenter.Gates, DeliveryCenter.DeliveryPoint.position,
                     DeliveryCenter.FlyAwayPoint.position);
-                rotateCenter.gameObject.SetActive(false);
+                platform.gameObject.SetActive(false);
             }
         }
 
         public DeliveryPlatform GetPlatform()
         {
             // Last in, first out; with all Count platforms out, indexing the empty list throws.
-            var center = _pool[_pool.Count-1];
+            var platform = _pool[_pool.Count-1];
             _pool.RemoveAt(_pool.Count-1);
-            center.gameObject.SetActive(true);
-            center.transform.parent = null;
-            return center;
+            platform.gameObject.SetActive(true);
+            platform.transform.parent = null;
+            return platform;
         }
 
         /// <summary>

@@ -25,16 +25,16 @@ namespace GameScene.UI
         /// </summary>
         private void OnEnable()
         {
-            ChangeViewAccrodingState();
+            ChangeViewAccordingState();
         }
 
         public void SwitchAudio()
         {
             AudioCenter.MusicIsOn = !AudioCenter.MusicIsOn;
-            ChangeViewAccrodingState();
+            ChangeViewAccordingState();
         }
 
-        private void ChangeViewAccrodingState()
+        private void ChangeViewAccordingState()
         {
             Image.sprite = AudioCenter.MusicIsOn ? TurnedOn : TurnedOff;
         }

@@ -10,13 +10,13 @@ namespace GameScene.UI
     /// </summary>
     public class SoundButton : MonoBehaviour
     {
-        private Image _spriteRenderer;
+        private Image _image;
         public Sprite TurnedOn;
         public Sprite TurnedOff;
 
         private void Awake()
         {
-            _spriteRenderer = GetComponent<Image>();
+            _image = GetComponent<Image>();
         }
 
         /// <summary>
@@ -24,18 +24,18 @@ namespace GameScene.UI
         /// </summary>
         private void OnEnable()
         {
-            ChangeViewAccrodingState();
+            ChangeViewAccordingState();
         }
 
         public void SwitchAudio()
         {
             AudioCenter.SoundEffectIsOn = !AudioCenter.SoundEffectIsOn;
-            ChangeViewAccrodingState();
+            ChangeViewAccordingState();
         }
 
-        private void ChangeViewAccrodingState()
+        private void ChangeViewAccordingState()
         {
-            _spriteRenderer.sprite = AudioCenter.SoundEffectIsOn ? TurnedOn : TurnedOff;
+            _image.sprite = AudioCenter.SoundEffectIsOn ? TurnedOn : TurnedOff;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace GameScene.WeaponScripts
 
         public GameObject IceFlashPrefab;
 
-        private Transform _trasnf;
+        private Transform _transf;
         private Transform _checkTargetPoint;
         private Transform _interactPoint;
         private Transform _hidePoint;
@@ -76,12 +76,12 @@ namespace GameScene.WeaponScripts
             }
 
             // The returned array includes the root system as well as its children.
-            ParticleSystem[] particlessystems = particle.GetComponentsInChildren<ParticleSystem>();
-            if (particlessystems != null && particlessystems.Length > 0)
+            ParticleSystem[] particleSystems = particle.GetComponentsInChildren<ParticleSystem>();
+            if (particleSystems != null && particleSystems.Length > 0)
             {
-                for (int i = 0; i < particlessystems.Length; i++)
+                for (int i = 0; i < particleSystems.Length; i++)
                 {
-                    ChangeExplotionColor(particlessystems[i]);
+                    ChangeExplotionColor(particleSystems[i]);
                 }
             }
         }
@@ -118,37 +118,37 @@ namespace GameScene.WeaponScripts
         public void Init(GameColor color, Transform checkTargetPoint, Transform interactPoint, Transform hidePoint, Weapon weapon)
         {
             Color = color;
-            _trasnf = transform;
+            _transf = transform;
             _checkTargetPoint = checkTargetPoint;
             _interactPoint = interactPoint;
             _hidePoint = hidePoint;
             _weapon = weapon;
 
-            Trail.parent = _trasnf;
+            Trail.parent = _transf;
 
             // Black is the fallback when no material matches the colour; in that case the mesh
             // keeps its previous material.
-            Color color1 = UnityEngine.Color.black;
+            Color materialColor = UnityEngine.Color.black;
 
-            GameColorMaterial[] array = MaterialsContainer.Singelton.ColorMaterials;
-            for (int i = 0; i < array.Length; i++)
+            GameColorMaterial[] colorMaterials = MaterialsContainer.Singelton.ColorMaterials;
+            for (int i = 0; i < colorMaterials.Length; i++)
             {
-                if (array[i].GameColor == color)
+                if (colorMaterials[i].GameColor == color)
                 {
-                    MeshRenderer.material = array[i].Material;
-                    color1 = array[i].Material.color;
+                    MeshRenderer.material = colorMaterials[i].Material;
+                    materialColor = colorMaterials[i].Material.color;
                     break;
                 }
             }
 
             for (int i = 0; i < _allParticles.Length; i++)
             {
-                _allParticles[i].GetComponent<Renderer>().material.color = color1;
+                _allParticles[i].GetComponent<Renderer>().material.color = materialColor;
             }
 
             for (int i = 0; i < TrailParticles.Length; i++)
             {
-                TrailParticles[i].transform.parent = _trasnf;
+                TrailParticles[i].transform.parent = _transf;
                 TrailParticles[i].loop = true;
                 TrailParticles[i].startLifetime = _defualtTrailLifeTime;
                 TrailParticles[i].transform.localPosition = Vector3.zero;
@@ -163,7 +163,7 @@ namespace GameScene.WeaponScripts
         {
             // A fresh trail effect is created for each shot and destroyed in Reset.
             _trailEffect = Instantiate(IceFlashPrefab).transform;
-            _trailEffect.parent = _trasnf;
+            _trailEffect.parent = _transf;
             _trailEffect.localPosition = Vector3.zero;
             _trailEffect.GetComponent<TrailRenderer>().material.SetColor("_TintColor", MeshRenderer.material.color);
             // The first stage flies to the z of the check point.
@@ -183,13 +183,13 @@ namespace GameScene.WeaponScripts
             RaycastHit hit;
             if (!IsCheckSomeColoringPart(out hit))
             {
-                _state = new BulletState(_trasnf, (_trasnf.position.z - 22), Speed);
+                _state = new BulletState(_transf, (_transf.position.z - 22), Speed);
                 _state.OnTargetPosition += OnFlyAway;
                 return;
             }
             else
             {
-                _state = new BulletState(_trasnf, _interactPoint.position.z, Speed);
+                _state = new BulletState(_transf, _interactPoint.position.z, Speed);
                 _state.OnTargetPosition += OnComeToInteractPoint;
 
                 PartTrigger part = hit.collider.GetComponent<PartTrigger>();
@@ -207,7 +207,7 @@ namespace GameScene.WeaponScripts
         private void OnComeToInteractPoint()
         {
             _state.OnTargetPosition -= OnComeToInteractPoint;
-            _state = new BulletState(_trasnf, _hidePoint.position.z, Speed);
+            _state = new BulletState(_transf, _hidePoint.position.z, Speed);
             _state.OnTargetPosition += OnComeToEndPoint;
             if (RightShot)
             {
@@ -244,7 +244,7 @@ namespace GameScene.WeaponScripts
         private bool IsCheckSomeColoringPart(out RaycastHit hit)
         {
             // Only the direction matters here; Ray normalises it and the cast has no length limit.
-            Ray pointThrow = new Ray(_trasnf.position, new Vector3(0, 0, -2));
+            Ray pointThrow = new Ray(_transf.position, new Vector3(0, 0, -2));
             return Physics.Raycast(pointThrow, out hit);
         }
 

@@ -6,7 +6,7 @@ public class DeliveryState : PlatformState
 {
 	private bool _delivery;
 
-	public DeliveryState(Transform trasnf, float speed, Vector3 endPoint) : base(trasnf, speed, endPoint)
+	public DeliveryState(Transform transf, float speed, Vector3 endPoint) : base(transf, speed, endPoint)
     {
 		_delivery = true;
 	}

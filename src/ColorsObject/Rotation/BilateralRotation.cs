@@ -23,11 +23,11 @@ namespace GameScene.ColorsObject.Rotation
             base.Direction = direction;
 
             // With quick-switched speed, each reversal also picks a new random speed.
-            QuickSwitchedSpeed speedState1 = speedState as QuickSwitchedSpeed;
+            QuickSwitchedSpeed quickSwitchedSpeed = speedState as QuickSwitchedSpeed;
 
-            if (speedState1 != null)
+            if (quickSwitchedSpeed != null)
             {
-                ChangeDirection += (x) => { speedState1.Switch(); };
+                ChangeDirection += (x) => { quickSwitchedSpeed.Switch(); };
             }
         }
 

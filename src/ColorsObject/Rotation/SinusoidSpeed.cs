@@ -30,15 +30,15 @@ namespace GameScene.ColorsObject.Rotation
 
         private void InverseSpeedChanging(float currentSpeed)
         {
-            var acseleration = UnityEngine.Random.Range(_minAcceleration, _maxAcceleration);
+            var acceleration = UnityEngine.Random.Range(_minAcceleration, _maxAcceleration);
 
             // Replacing _speedState stops the repeated reach callbacks, because the new state
             // starts inside the range.
             if (_speedState as Acceleration != null)
-                _speedState = new Deacceleration(currentSpeed, _minSpeed, acseleration, InverseSpeedChanging);
+                _speedState = new Deacceleration(currentSpeed, _minSpeed, acceleration, InverseSpeedChanging);
 
             else
-                _speedState = new Acceleration(currentSpeed, _maxSpeed, acseleration, InverseSpeedChanging);
+                _speedState = new Acceleration(currentSpeed, _maxSpeed, acceleration, InverseSpeedChanging);
         }
 
         public override float GetSpeed()

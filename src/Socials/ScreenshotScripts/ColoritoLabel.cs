@@ -11,15 +11,15 @@ namespace GameScene.Socials.ScreenshotScripts
         public Texture2D[] Labels;
         public Renderer Renderer;
 
-        private int _labesIndex;
+        private int _labelIndex;
 
         public void Display()
         {
             Renderer.enabled = true;
-            Renderer.material.mainTexture = Labels[_labesIndex];
+            Renderer.material.mainTexture = Labels[_labelIndex];
             // Advances after use, so the first Display shows Labels[0]; with Labels.Length 3 the
             // index runs 0,1,2,0.
-            _labesIndex = _labesIndex + 1 == Labels.Length? 0 : _labesIndex + 1;
+            _labelIndex = _labelIndex + 1 == Labels.Length? 0 : _labelIndex + 1;
         }
 
         public void Hide()

@@ -11,7 +11,7 @@ namespace GameScene.UI.AdUI
         public GameObject[] NeedActivate;
         public GameObject[] NeedDisActivate;
 
-        private GameObject _allivateMenu;
+        private GameObject _alleviateMenu;
         private GameCenter _gameCenter;
         private AlleviationMenuCallbacks _alleviationMenu;
 
@@ -19,7 +19,7 @@ namespace GameScene.UI.AdUI
         {
             _gameCenter = FindObjectOfType<GameCenter>();
             // The menu to close is the button's direct parent.
-            _allivateMenu = transform.parent.gameObject;
+            _alleviateMenu = transform.parent.gameObject;
             _alleviationMenu = FindObjectOfType<AlleviationMenuCallbacks>();
         }
 
@@ -38,7 +38,7 @@ namespace GameScene.UI.AdUI
             // The coloring object is requested after the UI switch and before the menu is turned
             // off.
             _gameCenter.GetColoringObject();
-            _allivateMenu.SetActive(false);
+            _alleviateMenu.SetActive(false);
         }
     }
 }

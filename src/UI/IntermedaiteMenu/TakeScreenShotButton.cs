@@ -93,9 +93,9 @@ namespace GameScene.UI.IntermedaiteMenu
             float correctedScreenWidth = Screen.height / 16f * 9f;
 
             // Fraction of the texture width shown; on a 1440 wide screen 1080/1440 = 0.75.
-            float scaleXModifer = correctedScreenWidth / Screen.width;
+            float scaleXModifier = correctedScreenWidth / Screen.width;
 
-            Vector2 newScale = new Vector2(scaleXModifer, textureTiling.y);
+            Vector2 newScale = new Vector2(scaleXModifier, textureTiling.y);
 
             ScreenShotDisplay.material.SetTextureScale("_MainTex", newScale);
 

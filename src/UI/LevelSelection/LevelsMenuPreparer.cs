@@ -87,20 +87,20 @@ namespace GameScene.UI.LevelSelection
             float paddingsBetween = (((RectTransform)Content).rect.width - IconInLine*iconRect.width - 2*_horizPad) /
                                     (IconInLine - 1) + iconRect.width;
 
-            int iteartor = 0;
+            int iterator = 0;
 
             // Full rows only; a partial last row is covered by the inclusive loop bound.
             int lines = (int)(_icons.Count/(float)IconInLine);
             // Content height allows one extra row plus 0.3 of a step for padding.
             CorrectContentPanelSize(paddingsBetween * (lines + 1.3f)); 
-            for (int i = 0; i <= lines && iteartor < _icons.Count; i++)
+            for (int i = 0; i <= lines && iterator < _icons.Count; i++)
             {
                 for (int j = 0; j < IconInLine; j++)
                 {
-                    _icons[iteartor].transform.position = firstElementPos + new Vector3(j*paddingsBetween, -i*paddingsBetween);
-                    iteartor++;
+                    _icons[iterator].transform.position = firstElementPos + new Vector3(j*paddingsBetween, -i*paddingsBetween);
+                    iterator++;
                     // Stops filling the last row once all icons are placed.
-                    if(iteartor == _icons.Count)
+                    if(iterator == _icons.Count)
                         break;
                 }
             }

@@ -19,13 +19,13 @@ namespace GameScene.UI.SettingsMenu
 
         public void OnClick()
         {
-            if (AreSetLevelAtossibleRange())
+            if (IsSetLevelInPossibleRange())
             {
                 _levelSettings.SelectedLevel = GameCenter.CurrentLevel + ChangeValue;
             }
         }
 
-        private bool AreSetLevelAtossibleRange()
+        private bool IsSetLevelInPossibleRange()
         {
             return GameCenter.CurrentLevel + ChangeValue >= 1;
         }
