@@ -10,7 +10,7 @@ public class RandomRotateOnStart : MonoBehaviour
 	{
 		t = transform;
 		// Integer Random.Range excludes 360, giving whole degrees 0 to 359.
-		t.Rotate(NormalizedRotateVector * (float)Random.Range(0, 360));
+		t.Rotate(NormalizedRotateVector * Random.Range(0, 360));
 		isInitialized = true;
 	}
 
@@ -20,7 +20,7 @@ public class RandomRotateOnStart : MonoBehaviour
 	void OnEnable()
 	{
 		if(isInitialized)
-			t.Rotate(NormalizedRotateVector * (float)Random.Range(0, 360));
+			t.Rotate(NormalizedRotateVector * Random.Range(0, 360));
 	}
 
 }

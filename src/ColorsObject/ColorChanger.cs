@@ -56,8 +56,7 @@ namespace GameScene.ColorsObject{
 				SwitchTargetColor();
 				_rend.material.mainTexture = _texture;
 			}
-			Color currCol = Color.Lerp(_rend.material.color, _targetColor, Speed * Time.deltaTime);
-			_rend.material.color = currCol;
+			_rend.material.color = Color.Lerp(_rend.material.color, _targetColor, Speed * Time.deltaTime);
 		}
 
 		private void SwitchTargetColor()

@@ -43,7 +43,7 @@ namespace GameScene.ColorsObject {
       _explosionParticles = new ParticleSystem[ExplotionPrefabs.Length];
 
       for (int i = 0; i < _explosionParticles.Length; i++) {
-        _explosionParticles[i] = (ParticleSystem)Instantiate(ExplotionPrefabs[i], ExplotionPosition.position, 
+        _explosionParticles[i] = Instantiate(ExplotionPrefabs[i], ExplotionPosition.position, 
                                                              Quaternion.identity);
         _explosionParticles[i].transform.parent = _transf;
       }

@@ -74,7 +74,7 @@ namespace GameScene.GameControlling
             AlleviationType = GetNextAlleviation();
 
             // Logs which level the alleviation was taken on.
-            KHD.SingletonCrossSceneAutoCreate<KHD.FlurryAnalytics>.Instance.LogEventWithParameters("Alleviation", new System.Collections.Generic.Dictionary<string, string> {
+            KHD.SingletonCrossSceneAutoCreate<KHD.FlurryAnalytics>.Instance.LogEventWithParameters("Alleviation", new Dictionary<string, string> {
                 { "LvlNumber", GameCenter.CurrentLevel.ToString ()}
             });
 

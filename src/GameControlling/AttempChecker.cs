@@ -26,8 +26,7 @@ namespace GameScene.GameControlling
             _targetAttemps = new List<Attemp>();
             for (int i = 0; i < targetAttemps.Length; i++)
             {
-                Attemp attemp = targetAttemps[i];
-                _targetAttemps.Add(attemp);
+                _targetAttemps.Add(targetAttemps[i]);
             }
         }
 

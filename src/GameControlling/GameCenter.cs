@@ -70,8 +70,7 @@ namespace GameScene.GameControlling
         public void StartGame()
         {
             LevelDisplay.Init();
-            var callback = new Action(GetColoringObject);
-            LevelDisplay.DispayLevel(CurrentLevel, callback);
+            LevelDisplay.DispayLevel(CurrentLevel, GetColoringObject);
             
         }
 
@@ -124,9 +123,8 @@ namespace GameScene.GameControlling
         /// </summary>
         public void GetNextColorObject()
         {
-            var callback = new Action(GetColoringObject);
             AlleviationChecker.Reset();
-            ColoringManager.RemoveCurrent(()=> LevelDisplay.DispayLevel(CurrentLevel, callback));
+            ColoringManager.RemoveCurrent(()=> LevelDisplay.DispayLevel(CurrentLevel, GetColoringObject));
         }
 
         /// <summary>
@@ -136,11 +134,10 @@ namespace GameScene.GameControlling
         {
             SavingDataManager.Singelton.SavePassedLevel(CurrentLevel);
             SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance.LogEventWithParameters("SkipLevel", new Dictionary<string, string>() { { "Number", CurrentLevel.ToString() } });
-            var callback = new Action(GetColoringObject);
             OpenNextLevel();
             CurrentLevel++;
 
-            LevelDisplay.DispayLevel(CurrentLevel, callback);
+            LevelDisplay.DispayLevel(CurrentLevel, GetColoringObject);
         }
 
         /// <summary>
@@ -148,12 +145,11 @@ namespace GameScene.GameControlling
         /// </summary>
         void OnColoringObjectExploded(ColoringObject obj)
         {
-            var getNextObj = new Action(() => ColoringManager.RemoveAwayEmtyCurrentPlatform(GetColoringObject));
             SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance.LogEventWithParameters("MissShot", new Dictionary<string, string>() { { "Number", CurrentLevel.ToString() } });
 
             if (MissShot != null) MissShot();
 
-            AlleviationChecker.CheckAttemp(getNextObj);
+            AlleviationChecker.CheckAttemp(() => ColoringManager.RemoveAwayEmtyCurrentPlatform(GetColoringObject));
 
             LoaderBoardUI.OnPostScore(ScoreCenter._totalScore);
         }

@@ -97,7 +97,7 @@ namespace GameScene.GameControlling
                 num /= 10;
             }
             listOfInts.Reverse();
-            return (listOfInts.ToArray());
+            return listOfInts.ToArray();
         }
     }
 } 

@@ -92,9 +92,7 @@ namespace GameScene.GameControlling
                 FileStream fs = File.Open(Path, FileMode.Open, FileAccess.Read);
                 try
                 {
-                    var data = bf.Deserialize(fs) as PlayerData;
-
-                    return data;
+                    return bf.Deserialize(fs) as PlayerData;
                 }
                 finally
                 {

@@ -24,8 +24,7 @@ namespace GameScene.ColorsObject.Delivery
         /// </summary>
         public void RemovePlatform(DeliveryPlatform platform, Action callback)
         {
-            AudioClip dronSound = AudioCenter.Instance.DronSound;
-            AudioCenter.Instance.Play(dronSound, 0);
+            AudioCenter.Instance.Play(AudioCenter.Instance.DronSound, 0);
             _targetPlatform = platform;
 
             _animator.SetTrigger("Remove");

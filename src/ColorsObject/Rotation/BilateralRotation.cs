@@ -19,8 +19,7 @@ namespace GameScene.ColorsObject.Rotation
         {
             _changingInterval = changingInterval;
             _timer = _changingInterval;
-            SpeedState = speedState;
-            base.Direction = direction;
+            Direction = direction;
 
             // With quick-switched speed, each reversal also picks a new random speed.
             QuickSwitchedSpeed quickSwitchedSpeed = speedState as QuickSwitchedSpeed;

@@ -109,7 +109,7 @@ namespace GameScene.UI.LevelSelection
 
         private void CorrectContentPanelSize(float height)
         {
-            var contentRect = ((RectTransform)Content).GetComponent<RectTransform>();
+            var contentRect = (RectTransform)Content;
             contentRect.sizeDelta = new Vector2(contentRect.sizeDelta.x, height);
         }
     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using GameScene.GameControlling;
 using GameScene.AudioManaging;
 using GameScene.HelpOptimization;
-using System;
 
 namespace GameScene.UI.StartMenu
 {
@@ -30,20 +29,19 @@ namespace GameScene.UI.StartMenu
         {
             // The game starts after FirstObjectDelay, giving the camera and menu animations a head
             // start.
-            CoroutineSimulator.Singelton.Run( new Action(GameCenter.StartGame), FirstObjectDelay);
+            CoroutineSimulator.Singelton.Run(GameCenter.StartGame, FirstObjectDelay);
             Camera.SetTrigger("Start");
             UiMenuAnim.SetTrigger("Open");
 
             // Waits for the length of the controller's first clip before destroying the menu, so
             // its open animation can finish.
-            float timeUiHide = (UiMenuAnim.runtimeAnimatorController.animationClips[0]).length;
-            CoroutineSimulator.Singelton.Run(new Action(() => { Destroy(UiMenuAnim.gameObject); return; }) , timeUiHide);
+            float timeUiHide = UiMenuAnim.runtimeAnimatorController.animationClips[0].length;
+            CoroutineSimulator.Singelton.Run(() => Destroy(UiMenuAnim.gameObject), timeUiHide);
             
             Floor.SetTrigger("Rotate");
             GameUi.SetActive(true);
 
-            AudioClip start = AudioCenter.Instance.StartPlayGame;
-            AudioCenter.Instance.Play(start, 0);
+            AudioCenter.Instance.Play(AudioCenter.Instance.StartPlayGame, 0);
 
             LevelsMenu.SetActive(false);
             StartMenu.SetActive(false);

@@ -21,10 +21,7 @@ namespace GameScene.UI.StartMenu
         {
             for (int i = 0; i < TurnOnObjects.Length; i++)
             {
-                GameObject child = TurnOnObjects[i];
-                {
-                    child.SetActive(true);
-                }
+                TurnOnObjects[i].SetActive(true);
             }
         }
 
@@ -32,10 +29,7 @@ namespace GameScene.UI.StartMenu
         {
             for (int i = 0; i < TurnOffObjects.Length; i++)
             {
-                GameObject child = TurnOffObjects[i];
-                {
-                    child.SetActive(false);
-                }
+                TurnOffObjects[i].SetActive(false);
             }
         }
     }

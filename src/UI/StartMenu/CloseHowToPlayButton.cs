@@ -1,5 +1,3 @@
-using System;
-
 namespace GameScene.UI.StartMenu
 {
     public class CloseHowToPlayButton : Close
@@ -11,7 +9,7 @@ namespace GameScene.UI.StartMenu
         /// </summary>
         public override void OnClick()
         {
-            HowToPlayMenu.Hide(new Action(OnMenuHide));
+            HowToPlayMenu.Hide(OnMenuHide);
         }
 
         private void OnMenuHide()
