@@ -20,7 +20,7 @@ namespace Tests
                 .OrderBy(t => t.position.x).Select(read));
         }
 
-        /// <summary>Rule (jobs 1, 11): a two-digit level reads left to right in 3D digits at play and in the screenshot's 2D number.</summary>
+        /// <summary>A two-digit level reads left to right in 3D digits at play and in the screenshot's 2D number.</summary>
         [Fact]
         public void TwoDigitLevelNumbersReadLeftToRight()
         {
@@ -33,7 +33,7 @@ namespace Tests
             Assert.Equal("12", Digits("LevelNumber2D", t => t.GetComponent<Renderer>().material.mainTexture.name.Substring(6)));
         }
 
-        /// <summary>Rule (job 7): a level's icon is picture (number - 1) % 15 of sheet (number - 1) / 15 + 1.</summary>
+        /// <summary>A level's icon is picture (number - 1) % 15 of sheet (number - 1) / 15 + 1.</summary>
         [Fact]
         public void LevelIconSheetAndIndex()
         {
@@ -48,7 +48,7 @@ namespace Tests
             Assert.Same(Resources.LoadAll<Sprite>("Icons/2")[14], icons[0].Image.sprite);
         }
 
-        /// <summary>Rule (job 8): music and sound settings made before a reload apply to the new scene's AudioCenter once GameCenter starts.</summary>
+        /// <summary>Music and sound settings made before a reload apply to the new scene's AudioCenter once GameCenter starts.</summary>
         [Fact]
         public void AudioSettingsApplyToTheNextScene()
         {

@@ -26,7 +26,7 @@ namespace Tests
             AppLovin.HasAds = true;
         }
 
-        /// <summary>Job 6: with no rewarded ad ready a miss runs the fallback and is not counted toward the offer.</summary>
+        /// <summary>With no rewarded ad ready a miss runs the fallback and is not counted toward the offer.</summary>
         [Fact]
         public void AttempCheckerSkipsMissesWithNoAdReady()
         {
@@ -48,7 +48,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 3, 5: speed states call back at their bounds, the sinusoid swings between min and max, the winning spin settles at 100, bilateral turning reverses.</summary>
+        /// <summary>Speed states call back at their bounds, the sinusoid swings between min and max, the winning spin settles at 100, bilateral turning reverses.</summary>
         [Fact]
         public void RotationStates()
         {
@@ -87,7 +87,7 @@ namespace Tests
             Assert.Equal(50, (Target.transform.eulerAngles.y - start + 360) % 360, 1);
         }
 
-        /// <summary>Job 1: a CoroutineSimulator frame entry fires on its Nth frame, a time entry after its seconds.</summary>
+        /// <summary>A CoroutineSimulator frame entry fires on its Nth frame, a time entry after its seconds.</summary>
         [Fact]
         public void CoroutineSimulatorFrameAndTime()
         {
@@ -106,7 +106,7 @@ namespace Tests
             Assert.Equal(1, frames);
         }
 
-        /// <summary>Jobs 1, 4, 5: the object pool keeps one level back and hands a returned object out again; platforms come last-in first.</summary>
+        /// <summary>The object pool keeps one level back and hands a returned object out again; platforms come last-in first.</summary>
         [Fact]
         public void PoolsReuseAndSwitch()
         {
@@ -132,7 +132,7 @@ namespace Tests
             Assert.Same(p1, platforms.GetPlatform());
         }
 
-        /// <summary>Job 3: SideMovingState reverses at the box edge; ReturnToStart settles at its start and stops.</summary>
+        /// <summary>SideMovingState reverses at the box edge; ReturnToStart settles at its start and stops.</summary>
         [Fact]
         public void PlatformMoverStates()
         {

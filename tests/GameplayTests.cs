@@ -68,7 +68,7 @@ namespace Tests
             return before;
         }
 
-        /// <summary>Job 1: Play brings level 1's object to the delivery point, a loaded bullet of an unpainted colour, the podium light in its colour and the number 1.</summary>
+        /// <summary>Play brings level 1's object to the delivery point, a loaded bullet of an unpainted colour, the podium light in its colour and the number 1.</summary>
         [Fact]
         public void PlayDeliversObjectAndLoadsBullet()
         {
@@ -82,7 +82,7 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        /// <summary>Job 2: the tutorial ignores taps in its first second, then a tap hides it and gives shooting back.</summary>
+        /// <summary>The tutorial ignores taps in its first second, then a tap hides it and gives shooting back.</summary>
         [Fact]
         public void TutorialIgnoresEarlyTapThenHides()
         {
@@ -95,7 +95,7 @@ namespace Tests
             Assert.True(control.enabled);
         }
 
-        /// <summary>Job 3: a right shot paints the part in front, adds 1 to the shown and kept total, and reloads an unpainted colour.</summary>
+        /// <summary>A right shot paints the part in front, adds 1 to the shown and kept total, and reloads an unpainted colour.</summary>
         [Fact]
         public void RightShotPaintsAndScores()
         {
@@ -111,7 +111,7 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        /// <summary>Job 4: a wrong colour shows a minus, keeps the score at 0, bursts the object and brings the next; a shot at nothing reloads.</summary>
+        /// <summary>A wrong colour shows a minus, keeps the score at 0, bursts the object and brings the next; a shot at nothing reloads.</summary>
         [Fact]
         public void MissBurstsObjectAndEmptyShotReloads()
         {
@@ -136,7 +136,7 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        /// <summary>Job 5: the last part painted splashes the gates, puts the podium light back, saves the level, opens the next and shows the menu; Next brings level 2 and its number.</summary>
+        /// <summary>The last part painted splashes the gates, puts the podium light back, saves the level, opens the next and shows the menu; Next brings level 2 and its number.</summary>
         [Fact]
         public void LevelPassedThenNext()
         {
@@ -157,7 +157,7 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        /// <summary>Job 6: the 3rd miss offers help, Skip brings the next object, an ad closed early gives nothing, watching gives 0.65 speed, the next offer skips the level; with no ad ready misses only bring the next object.</summary>
+        /// <summary>The 3rd miss offers help, Skip brings the next object, an ad closed early gives nothing, watching gives 0.65 speed, the next offer skips the level; with no ad ready misses only bring the next object.</summary>
         [Fact]
         public void HelpAfterMisses()
         {
@@ -220,7 +220,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 7: one icon per level, pictures for opened and the lock for locked, the newest animates, the rim marks the current; a locked icon only moves the rim, an opened one plays it.</summary>
+        /// <summary>One icon per level, pictures for opened and the lock for locked, the newest animates, the rim marks the current; a locked icon only moves the rim, an opened one plays it.</summary>
         [Fact]
         public void LevelsMenuSelectsAndPlays()
         {

@@ -23,7 +23,7 @@ namespace Tests
             return GameObject.Find(button).GetComponent<Image>().sprite.name;
         }
 
-        /// <summary>Job 8: level - and + (never below 1), music and sound kept across a reload, social and store pages.</summary>
+        /// <summary>Level - and + (never below 1), music and sound kept across a reload, social and store pages.</summary>
         [Fact]
         public void SettingsChangeLevelAudioAndOpenPages()
         {
@@ -76,7 +76,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 9: How to play opens with its animation; Close switches back only after the 0.5 s hide clip.</summary>
+        /// <summary>How to play opens with its animation; Close switches back only after the 0.5 s hide clip.</summary>
         [Fact]
         public void HowToPlayOpensAndClosesAfterItsAnimation()
         {
@@ -91,7 +91,7 @@ namespace Tests
             Assert.True(Screen("StartMenu").activeSelf);
         }
 
-        /// <summary>Job 10: Pause stops time and shooting and hides the between-levels menu; Resume restores; Home reloads.</summary>
+        /// <summary>Pause stops time and shooting and hides the between-levels menu; Resume restores; Home reloads.</summary>
         [Fact]
         public void PauseStopsTimeAndShootingAndHomeReloads()
         {
@@ -124,7 +124,7 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        /// <summary>Job 11: the screenshot preview (9:16 crop, label, passed level), Close, and Share saving ScreenShot.png.</summary>
+        /// <summary>The screenshot preview (9:16 crop, label, passed level), Close, and Share saving ScreenShot.png.</summary>
         [Fact]
         public void ScreenshotPreviewCloseAndShare()
         {

@@ -57,7 +57,7 @@ namespace Tests
             if (SceneBuilder.Screens["AlleviateMenu"].activeSelf) Do(onOffer);
         }
 
-        /// <summary>Job 12: a new process starts at the first level not passed; other saved types are refused; totals in PlayerPrefs.</summary>
+        /// <summary>A new process starts at the first level not passed; other saved types are refused; totals in PlayerPrefs.</summary>
         [Fact]
         public void SavedProgressIsReadByTheNextStart()
         {
@@ -101,7 +101,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 13: sniper, luckless, televiewer and regular (once a day) achievements under their ids; leaderboard posts, login and screens.</summary>
+        /// <summary>Sniper, luckless, televiewer and regular (once a day) achievements under their ids; leaderboard posts, login and screens.</summary>
         [Fact]
         public void AchievementsAndLeaderboard()
         {
@@ -154,7 +154,7 @@ namespace Tests
             Assert.DoesNotContain("is not on screen", Text);
         }
 
-        /// <summary>Job 14: every 5th miss an interstitial unless no ads are saved; the banner; AdsController kept once; UnityAdsManager starts with the platform's id and rewards only Finished.</summary>
+        /// <summary>Every 5th miss an interstitial unless no ads are saved; the banner; AdsController kept once; UnityAdsManager starts with the platform's id and rewards only Finished.</summary>
         [Fact]
         public void AdsShowAtTheirTimes()
         {
@@ -201,7 +201,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 15: X wins, Replace adds PartTriggers, effect collisions, PageLoader fallback (an earlier pause not counted), material pool, the Chit.</summary>
+        /// <summary>X wins, Replace adds PartTriggers, effect collisions, PageLoader fallback (an earlier pause not counted), material pool, the Chit.</summary>
         [Fact]
         public void DeveloperTools()
         {
@@ -264,7 +264,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Job 16: the backdrop cycles its colours, the props turn at start, HeightCorrector lifts level 5.</summary>
+        /// <summary>The backdrop cycles its colours, the props turn at start, HeightCorrector lifts level 5.</summary>
         [Fact]
         public void LooksBackdropPropsAndHeight()
         {
